@@ -69,11 +69,15 @@ namespace Tests
             logger.Information("information");
             logger.Warning("warning");
             logger.Fatal("fatal");
+            logger.Fatal(new InvalidOperationException(), "fatal with exception");
+            logger.Warning(new InvalidOperationException("cause"), "warning with exception");
 
             Assert.Equal(new[]
             {
                 "Error with exception | InvalidOperationException", "Error without exception",
-                "Info information", "Warn warning", "Warn fatal"
+                "Info information", "Warn warning", "Error fatal",
+                "Error fatal with exception | InvalidOperationException",
+                "Warn warning with exception" + Environment.NewLine + "System.InvalidOperationException: cause"
             }, log.Lines);
         }
 

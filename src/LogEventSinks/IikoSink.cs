@@ -15,8 +15,8 @@ namespace Plugin.LogEventSinks
         }
 
         /// <summary>
-        /// Fatal, Warning, Debug and Verbose all fall through to Warn; only Error and Information
-        /// keep their own level.
+        /// Fatal and Error go to Error, Information to Info, and Warning, Debug and Verbose fall through
+        /// to Warn. Below Error, an exception is appended to the message.
         /// </summary>
         public void Emit(LogEvent logEvent)
         {
@@ -24,16 +24,21 @@ namespace Plugin.LogEventSinks
 
             // This check must precede the plain Error branch, otherwise the exception would be
             // dropped.
-            if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+            if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
             {
                 PluginContext.Log.Error(message, logEvent.Exception);
                 return;
             }
 
-            if (logEvent.Level == LogEventLevel.Error)
+            if (logEvent.Level >= LogEventLevel.Error)
             {
                 PluginContext.Log.Error(message);
                 return;
+            }
+
+            if (logEvent.Exception != null)
+            {
+                message += Environment.NewLine + logEvent.Exception;
             }
 
             if (logEvent.Level == LogEventLevel.Information)
